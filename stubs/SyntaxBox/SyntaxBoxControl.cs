@@ -95,9 +95,10 @@ namespace Alsing.Windows.Forms
         }
         void CheckCaret()
         {
-            if (Caret.Position != lastPosition)
+            Point Position = Caret.Position;
+            if (Position != lastPosition)
             {
-                lastPosition = Caret.Position;
+                lastPosition = Position;
                 if (CaretChange != null)
                     CaretChange(this, EventArgs.Empty);
             }
@@ -118,9 +119,19 @@ namespace Alsing.Windows.Forms
         {
             get
             {
-                string Before = box.Text.Substring(0, Math.Min(box.SelectionStart, box.Text.Length));
-                int LineStart = Before.LastIndexOf('\n') + 1;
-                return new Point(Before.Length - LineStart, Before.Split('\n').Length - 1);
+                string Text = box.Text;
+                int End = Math.Min(box.SelectionStart, Text.Length);
+                int Line = 0;
+                int LineStart = 0;
+                for (int i = 0; i < End; i++)
+                {
+                    if (Text[i] == '\n')
+                    {
+                        Line++;
+                        LineStart = i + 1;
+                    }
+                }
+                return new Point(End - LineStart, Line);
             }
         }
     }
