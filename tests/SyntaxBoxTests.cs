@@ -94,11 +94,15 @@ public class SyntaxBoxTests : IDisposable
     }
 
     [Fact]
-    public void SettingAColorRecolorsItsStyle()
+    public void SettingAColorRecolorsEachStyleWithItsEnding()
     {
         Editor.SyntaxMode = SyntaxMode.Sql;
         Editor.CommentColor = Color.Gold;
         Assert.Equal(Color.Gold, Style("Comment").ForeColor);
+        Editor.SyntaxMode = SyntaxMode.Cpp;
+        Editor.KeywordColor = Color.Gold;
+        Assert.Equal(Color.Gold, Style("Keyword").ForeColor);
+        Assert.Equal(Color.Gold, Style("PreprocessorKeyword").ForeColor);
     }
 
     [Fact]

@@ -156,13 +156,11 @@ namespace Tripous.Forms
         {
             foreach (TextStyle Style in control.Document.Parser.SyntaxDefinition.Styles)
             {
-                // Unlike SetColors, this stops at the first style whose name ends with the given
-                // suffix, so later styles with the same ending keep their color.
+                // As in SetColors, every style whose name ends with the given suffix takes the color.
                 if (!String.IsNullOrEmpty(Style.Name) && Style.Name.EndsWith(TextStyleName, StringComparison.InvariantCultureIgnoreCase))
                 {
                     Style.ForeColor = Color;
                     control.Refresh();
-                    break;
                 }
             }
         }
