@@ -160,9 +160,10 @@ namespace Tripous.Forms
                 if (!String.IsNullOrEmpty(Style.Name) && Style.Name.EndsWith(TextStyleName, StringComparison.InvariantCultureIgnoreCase))
                 {
                     Style.ForeColor = Color;
-                    control.Refresh();
                 }
             }
+
+            control.Refresh();
         }
         #endregion
 
