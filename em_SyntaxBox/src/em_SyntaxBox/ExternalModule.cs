@@ -19,7 +19,7 @@ namespace em_SyntaxBox
         public void InitializeModule()
         {
             // Registers this assembly's resources with Res so that SyntaxMode can look up each
-            // syntax definition file name by the mode's name.
+            // syntax definition by the mode's name.
             Res.Add(Properties.Resources.ResourceManager);
             // Registers the types of this assembly with the ObjectStore, including the
             // SyntaxBoxProxy constructor marked with ObjectStoreItem.

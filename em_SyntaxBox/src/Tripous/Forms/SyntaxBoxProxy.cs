@@ -220,12 +220,12 @@ namespace Tripous.Forms
                     // The resource key is the enum name, e.g. SyntaxMode.CSharp looks up "CSharp".
                     // A mode with no resource entry leaves the parser, the mode and the colors
                     // unchanged and raises no event.
-                    string FileName = Res.GetString(value.ToString(), String.Empty);
-                    if (FileName != String.Empty)
+                    string SyntaxXml = Res.GetString(value.ToString(), String.Empty);
+                    if (SyntaxXml != String.Empty)
                     {
                         // The parser is re-initialized before syntaxMode is stored, so a failure
                         // while loading the definition keeps the old mode value.
-                        control.Document.Parser.Init(SyntaxDefinition.FromSyntaxXml(FileName));
+                        control.Document.Parser.Init(SyntaxDefinition.FromSyntaxXml(SyntaxXml));
                         syntaxMode = value;
                         try
                         {
