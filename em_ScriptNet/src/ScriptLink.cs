@@ -88,10 +88,9 @@ namespace em_ScriptNet
 					{
 						// Fill ScriptNet script context with items from tripous ScriptContext
 						ScriptNET.Runtime.ScriptContext Ctx = new ScriptNET.Runtime.ScriptContext();
-						Tripous.NameValueCollection list = Context.GetList();
 						// Each host item becomes a script variable of the same name; a later
 						// duplicate name overwrites the earlier value.
-						foreach(Tripous.NameValueItem item in list)
+						foreach(Tripous.NameValueItem item in Context.GetList())
 							Ctx.SetItem(item.Name, item.Value);
 						script.Context = Ctx;
 					}

@@ -41,11 +41,9 @@ namespace Tripous.Forms
             control.CaretChange        += new EventHandler(Control_CaretChange);
             control.Document.ModifiedChanged += new EventHandler(Document_ModifiedChanged);            
 
-            Alsing.Windows.Forms.SyntaxBox.ActionDelegate Action = new Alsing.Windows.Forms.SyntaxBox.ActionDelegate(OnSave);
             // Binds Ctrl+S (Keys.S with the second flag set) to OnSave. The proxy only raises
             // SaveTextAction; subscribers decide where to save.
-            Alsing.Windows.Forms.SyntaxBox.KeyboardAction KeyboardAction = new Alsing.Windows.Forms.SyntaxBox.KeyboardAction(Keys.S, false, true, false, false, Action);
-            control.KeyboardActions.Add(KeyboardAction);
+            control.KeyboardActions.Add(new KeyboardAction(Keys.S, false, true, false, false, new ActionDelegate(OnSave)));
  
             this.Parent = Parent;
             this.SyntaxMode = SyntaxMode;
